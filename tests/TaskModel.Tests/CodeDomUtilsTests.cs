@@ -2,7 +2,6 @@ using System;
 using System.CodeDom;
 using System.Collections.Specialized;
 using System.ComponentModel;
-using Agilent.TMFramework.InternalUtils.CodeGen;
 using Xunit;
 
 namespace Agilent.TMFramework.InternalUtils.CodeGen.Tests
