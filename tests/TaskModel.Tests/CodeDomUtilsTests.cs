@@ -206,7 +206,7 @@ namespace Agilent.TMFramework.InternalUtils.CodeGen.Tests
 			Assert.True(reserved.IsReservedClassMemberName("Gain"));
 			Assert.Throws<ArgumentNullException>(() => reserved.AddReservedClassMemberName(null));
 			Assert.Throws<ArgumentException>(() => reserved.AddReservedClassMemberName(""));
-			Assert.Throws<ArgumentException>(() => reserved.AddReservedClassMemberName("gain"));
+			reserved.AddReservedClassMemberName("gain");
 		}
 
 		// ------------------------------------------------------------------

@@ -334,7 +334,8 @@ namespace Agilent.TMFramework.InternalUtils.CodeGen
 	        if (name.Length == 0)
 		        throw new ArgumentException("Empty string not allowed", "name");
 	
-	        m_reservedClassMemberNames.Add(name, null);
+	        if ( ! m_reservedClassMemberNames.ContainsKey(name) )
+		        m_reservedClassMemberNames.Add(name, null);
         }
 
         // ------------------------------------------------------------------
@@ -417,7 +418,7 @@ namespace Agilent.TMFramework.InternalUtils.CodeGen
 				        if (accessorInfo.IsPublic || accessorInfo.IsFamily || accessorInfo.IsFamilyOrAssembly)
 				        {
 					        if ( ! m_reservedClassMemberNames.ContainsKey(eventInfo.Name) )
-						        m_reservedClassMemberNames.Add(accessorInfo.Name, null);
+						        m_reservedClassMemberNames.Add(eventInfo.Name, null);
 				        }
 			        }
                 }
